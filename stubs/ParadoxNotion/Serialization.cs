@@ -1,0 +1,3 @@
+// Stand-in for the ParadoxNotion serialization namespace, which a using line names and nothing uses.
+namespace ParadoxNotion.Serialization {
+}

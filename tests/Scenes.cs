@@ -1,0 +1,23 @@
+using UnityEngine;
+using Xunit;
+
+// The engine's scene and the game's singletons are static, so tests run one at a time.
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+static class Scenes {
+
+	/// <summary>Builds the level scene and plays its first frame, in which singletonShare.Start sets the level up.</summary>
+	public static singletonShare Start (int level, int objectives = 3) {
+		singletonShare share = LevelScene.Build (level, objectives);
+		PlayerLoop.Play (0f);
+		return share;
+	}
+
+	public static void Frames (int count) {
+		PlayerLoop.Play (count * PlayerLoop.FrameTime);
+	}
+
+	public static T Machine<T> (singletonShare share, int index) {
+		return share.machines[index].GetComponent<T> ();
+	}
+}
