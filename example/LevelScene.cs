@@ -36,6 +36,7 @@ public static class LevelScene {
 				part.rotMove = p < 3;
 				part.transMove = p == 3;
 				part.checkRot = p == 1;
+				part.axis = p == 3 ? 1 : 0;
 				part.localEuler = p < 3 ? new Vector3 (1f, 0f, 0f) : new Vector3 (0f, .05f, 0f);
 				part.maxAngle = 45f;
 				part.minAngle = -45f;
