@@ -17,6 +17,13 @@ static class Scenes {
 		PlayerLoop.Play (count * PlayerLoop.FrameTime);
 	}
 
+	/// <summary>A contact's other side: a collider on an object with the given tag.</summary>
+	public static Collider Tagged (string name, string tag) {
+		GameObject go = new GameObject (name);
+		go.tag = tag;
+		return go.AddComponent<BoxCollider> ();
+	}
+
 	public static T Machine<T> (singletonShare share, int index) {
 		return share.machines[index].GetComponent<T> ();
 	}
