@@ -12,7 +12,8 @@ public class dumpMaterial : MonoBehaviour {
 			}
 		}else if(col.CompareTag ("claw")){
 			if(singletonShare.share1.activateDigTrigger == true){
-				for(int i = 0; i < col.gameObject.transform.childCount; i++){
+				// Counts down, since unparenting a child shortens the list.
+				for(int i = col.gameObject.transform.childCount - 1; i >= 0; i--){
 					// Level 3 completes two tasks for each child dropped here.
 					if(GameManager.Instance.CurrentLevel == 3){
 						GameManager.Instance.TaskComplete();

@@ -634,8 +634,9 @@ public class singletonShare : MonoBehaviour {
 		orbitTouch.SetActive (false);
 
 		// The newly selected machine is not kinematic, so the brake button goes back to its
-		// released look.
+		// released look and the next press engages the brake.
 		handBreak.GetComponent<Image>().sprite = tempSprite;
+		fullbreaked = false;
 
 		minimapObj.GetComponent<bl_MiniMap> ().SetTarget (machines [vehicleIncrement]);
 

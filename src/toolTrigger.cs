@@ -86,6 +86,7 @@ public class toolTrigger : MonoBehaviour
                     {
                         if (craneObject != null)
                         {
+                            craneObject.GetComponent<bl_MiniMapItem>().HideItem();
                             craneObject.SetActive(false);
                         }
                     }

@@ -240,6 +240,20 @@ public class LevelTaskTests {
 		Assert.True (point.GetComponent<AudioSource> ().isPlaying);
 		Assert.Equal (1, Level.Objectives);
 		Assert.Equal (1, share.finPointCount);
+
+		// A claw holding two pieces lets go of both in the trolley, then places both at a task point.
+		toolTrigger second = Piece ("second piece", toolTrigger.vehicleTrigger.Claw);
+		piece.transform.parent = claw.transform;
+		second.transform.parent = claw.transform;
+		trolley.SendMessage ("OnTriggerStay", claw);
+		Assert.Equal (0, claw.transform.childCount);
+		Assert.Equal (-3, Level.Objectives);
+		piece.transform.parent = claw.transform;
+		second.transform.parent = claw.transform;
+		point = TaskPoint (share.finishPoints[1]);
+		point.gameObject.SendMessage ("OnTriggerStay", claw);
+		Assert.Equal (2, point.transform.childCount);
+		Assert.Equal (3, share.finPointCount);
 	}
 
 	[Fact]
@@ -289,6 +303,7 @@ public class LevelTaskTests {
 
 		GameObject firstPass = new GameObject ("first pass"), secondPass = new GameObject ("second pass");
 		firstPass.AddComponent<bl_MiniMapItem> ();
+		secondPass.AddComponent<bl_MiniMapItem> ();
 		strip = Strips (28, toolTrigger.vehicleTrigger.RoadRoller, true, roller, firstPass);
 		Assert.True (strip.GetComponent<MeshRenderer> ().enabled);
 		Assert.True (firstPass.activeSelf);
