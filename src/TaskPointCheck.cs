@@ -72,7 +72,7 @@ public class TaskPointCheck : MonoBehaviour {
 			}
 		}else if(col.CompareTag ("claw")){
 			if(singletonShare.share1.activateDigTrigger){
-				// The loop body disables this trigger's collider on the first child, yet still
+				// The loop body disables this trigger's collider on its first pass, yet still
 				// completes the task and adds to the count once for each child the claw holds. It
 				// counts down, since reparenting a child shortens the list.
 				for(int i = col.gameObject.transform.childCount - 1; i >= 0; i--){
