@@ -34,8 +34,8 @@ public class TaskPointCheck : MonoBehaviour {
 				this.gameObject.GetComponent<bl_MiniMapItem>().HideItem();
 				singletonShare.share1.taskPointTrigger();
 				singletonShare.share1.taskPointDump = false;
-				col.gameObject.transform.position = new Vector3(pipePos.position.x, pipePos.position.y, pipePos.position.z);
-				col.gameObject.transform.rotation = new  Quaternion(pipePos.rotation.x,pipePos.rotation.y, pipePos.rotation.z, pipePos.rotation.w);
+				col.gameObject.transform.position = pipePos.position;
+				col.gameObject.transform.rotation = pipePos.rotation;
 				this.gameObject.GetComponent<AudioSource>().Play ();
 				col.gameObject.transform.SetParent (pipePos);
 				this.gameObject.GetComponent<MeshRenderer>().enabled = false;
