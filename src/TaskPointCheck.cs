@@ -76,8 +76,8 @@ public class TaskPointCheck : MonoBehaviour {
 				// completes the task and adds to the count once for each child the claw holds. It
 				// counts down, since reparenting a child shortens the list.
 				for(int i = col.gameObject.transform.childCount - 1; i >= 0; i--){
-					col.gameObject.transform.GetChild(i).transform.position = pipePos.position;
-					col.gameObject.transform.GetChild(i).transform.rotation = pipePos.rotation;
+					col.gameObject.transform.GetChild(i).position = pipePos.position;
+					col.gameObject.transform.GetChild(i).rotation = pipePos.rotation;
 					col.gameObject.transform.GetChild(i).gameObject.GetComponent<toolTrigger>().enabled = false;
 					col.gameObject.transform.GetChild(i).parent = gameObject.transform;
 					this.gameObject.GetComponent<AudioSource>().Play ();

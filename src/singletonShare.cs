@@ -779,9 +779,9 @@ public class singletonShare : MonoBehaviour {
 
 			Debug.Log ("in dumppipes");
 			machines [0].GetComponent<MachineControl> ().otherObjects[2].transform.GetChild(0).GetComponent<Rigidbody>().isKinematic = false;
-			machines [0].GetComponent<MachineControl> ().otherObjects[2].transform.GetChild(0).transform.parent = null;
+			machines [0].GetComponent<MachineControl> ().otherObjects[2].transform.GetChild(0).parent = null;
 		machines [0].GetComponent<MachineControl> ().otherObjects[2].transform.GetChild(0).GetComponent<Rigidbody>().isKinematic = false;
-		machines [0].GetComponent<MachineControl> ().otherObjects[2].transform.GetChild(0).transform.parent = null;
+		machines [0].GetComponent<MachineControl> ().otherObjects[2].transform.GetChild(0).parent = null;
 			matDumped = false;
 	}
 
