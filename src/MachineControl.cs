@@ -160,7 +160,7 @@ public class MachineControl : MonoBehaviour {
 					Debug.Log ("in cycle ");
 					// Cycling parts ignore their slider and bob on y between -1 and 1, with
 					// maxTrans used as the frequency.
-					parts[a].transform.localPosition = new Vector3(0f, Mathf.Sin (Time.time * parts[a].maxTrans*(1f)), 0f);
+					parts[a].transform.localPosition = new Vector3(0f, Mathf.Sin (Time.time * parts[a].maxTrans), 0f);
 				}
 				else {
 					// A part that neither moves nor cycles clears both flags, and this can
