@@ -17,7 +17,7 @@ public static class Program {
 		GameObject controlled = null;
 		bool dialogShown = false;
 		PlayerLoop.Play (0f);
-		for (int frame = 0; frame < 8 * 32; frame++) {
+		for (int frame = 0; frame < 8f / PlayerLoop.FrameTime; frame++) {
 			if (share.currentMachine != controlled) {
 				controlled = share.currentMachine;
 				Console.WriteLine ("[" + Time.time + " s] under control: " + controlled.name);
